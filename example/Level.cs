@@ -120,7 +120,7 @@ public class Level
         move.wallJumpResetTime = 0.2f;
         move.wallJumpMemoryTime = 0.1f;
         move.wallSlideVel = 1;
-        move.wallSlideAcceleration = 0.1f;
+        move.wallSlideAcceleration = 0.5f;
         move.extraJumps = 1;
         move.timeBeforeExtraJumps = 0.1f;
         move.standingBox = standing;
