@@ -17,6 +17,11 @@ public class PlayerPosReset : MonoBehaviour
     /// </summary>
     private void LateUpdate()
     {
+        // The player is destroyed on death, so a respawned one is looked up again.
+        if (player == null)
+        {
+            player = GameObject.FindGameObjectWithTag("Player");
+        }
         if (player != null && player.transform.position.y < yResetLevel)
         {
             player.transform.position = resetPos;

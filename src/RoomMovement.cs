@@ -15,14 +15,18 @@ public class RoomMovement : MonoBehaviour
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        // Keeps the CurrentRoom of the player found at start; after a respawn it still points at
-        // the destroyed instance.
         currRoom = player.GetComponent<CurrentRoom>();
     }
 
     // Update is called once per frame
     void Update()
     {
+        // After a respawn the new player's CurrentRoom takes over; until then the last room stays.
+        if (currRoom == null)
+        {
+            player = GameObject.FindGameObjectWithTag("Player");
+            if (player != null) currRoom = player.GetComponent<CurrentRoom>();
+        }
         targetRoom = currRoom.currentRoom;
 
         if (targetRoom != null)
