@@ -27,7 +27,7 @@ public class PlayerTests : LevelTest
         float floorY = player.transform.position.y;
         Run(1, KeyCode.Space);
         Run(10);
-        Assert.True(player.transform.position.y > floorY + 0.3f);
+        Assert.True(player.transform.position.y > floorY + 0.3f && anim.GetFloat("ySpeed") > 0);
         Run(40);
         Assert.Equal(floorY, player.transform.position.y, 3);
         Assert.True(anim.GetBool("Grounded"));

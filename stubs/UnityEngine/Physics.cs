@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const float gravity = -9.81f;
+        const float gravity = -9.81f;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         static List<Collider2D> Colliders() => Engine.scene.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
