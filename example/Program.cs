@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-// The host's part, which the engine plays in Unity: builds the level and runs frames from typed lines.
+// Does the host's part, which Unity plays for these scripts: builds the level and runs frames from typed lines.
 // A line holds key names (KeyCode) and, optionally, how many frames to hold them; an empty line runs
 // one frame with nothing held. A key held on two lines in a row is one press.
 CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;

@@ -25,7 +25,10 @@ public class RoomMovement : MonoBehaviour
         if (currRoom == null)
         {
             player = GameObject.FindGameObjectWithTag("Player");
-            if (player != null) currRoom = player.GetComponent<CurrentRoom>();
+            if (player != null)
+            {
+                currRoom = player.GetComponent<CurrentRoom>();
+            }
         }
         targetRoom = currRoom.currentRoom;
 
