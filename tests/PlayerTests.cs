@@ -86,8 +86,9 @@ public class PlayerTests : LevelTest
     public void FallingAgainstAWallSlidesAndGivesJumpsBack()
     {
         Run(1);
+        Place(-6.7f, 4);
         move.jumpsLeft = 0;
-        SlideDownLeftWall();
+        Run(20, KeyCode.A);
         Assert.InRange(body.velocity.y, -1.5f, -0.9f);
         Assert.True(anim.GetBool("WallSliding"));
         Assert.Equal(1, move.jumpsLeft);

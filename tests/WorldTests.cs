@@ -190,9 +190,8 @@ public class WorldTests : LevelTest
     [Fact]
     public void RewindWaitsForItsCooldownAndStopsWithFewPositions()
     {
-        RewindTime rewind = null;
         Run(40, KeyCode.D);
-        rewind = player.GetComponent<RewindTime>();
+        RewindTime rewind = player.GetComponent<RewindTime>();
         Run(1, KeyCode.R);
         Assert.False(rewind.isReversing);
         Run(20);
