@@ -10,10 +10,9 @@ public class Level
 {
     public const int groundLayer = 8;
 
-    public readonly GameObject playerPrefab, camera, roomCamera, leftRoom, rightRoom, respawnPoint;
-    public readonly GameObject platform, movingPlatform, spring, saw, clonePrefab;
+    public readonly GameObject camera, roomCamera, leftRoom, rightRoom;
+    public readonly GameObject platform, movingPlatform, spring, saw;
     public readonly Text countdownText;
-    public readonly PlayerPosReset posReset;
     public readonly RespawnManager respawnManager;
     /// <summary>What never moves or changes, left out of the printed list of objects.</summary>
     public readonly List<GameObject> fixedParts = new List<GameObject>();
@@ -49,10 +48,7 @@ public class Level
         rightRoom = Fixed(Box("Room 2", 60, 5, 1, 1, 0, "Room", true));
         rightRoom.AddComponent<RoomResize>();
 
-        Sprite art = new Sprite();
-        clonePrefab = Prefab("Clone");
-        clonePrefab.AddComponent<SpriteRenderer>();
-        playerPrefab = PlayerPrefab(art);
+        GameObject playerPrefab = PlayerPrefab(new Sprite());
 
         camera = new GameObject("Camera");
         camera.transform.position = new Vector3(0, 0.5f, -10);
@@ -63,12 +59,12 @@ public class Level
         roomCamera.transform.position = new Vector3(0, 5, -10);
         roomCamera.AddComponent<RoomMovement>().speed = 1;
 
-        respawnPoint = Fixed(Point("Respawn point", 0, 0.5f));
+        GameObject respawnPoint = Fixed(Point("Respawn point", 0, 0.5f));
         respawnManager = Fixed(new GameObject("Respawn manager")).AddComponent<RespawnManager>();
         respawnManager.respawnTime = 1;
         respawnManager.RespawnPoint = respawnPoint;
         respawnManager.playerPrefab = playerPrefab;
-        posReset = Fixed(new GameObject("Position reset")).AddComponent<PlayerPosReset>();
+        PlayerPosReset posReset = Fixed(new GameObject("Position reset")).AddComponent<PlayerPosReset>();
         posReset.yResetLevel = -10;
         posReset.resetPos = new Vector2(0, 0.5f);
 
@@ -81,7 +77,7 @@ public class Level
         Object.Instantiate(playerPrefab, respawnPoint.transform.position, Quaternion.identity);
     }
 
-    GameObject PlayerPrefab(Sprite art)
+    static GameObject PlayerPrefab(Sprite art)
     {
         GameObject prefab = Prefab("Player", "Player");
         prefab.AddComponent<Rigidbody2D>();
@@ -131,7 +127,8 @@ public class Level
         move.slideDeaccelerationRate = 0.05f;
 
         CloneScript clone = prefab.AddComponent<CloneScript>();
-        clone.clone = clonePrefab;
+        clone.clone = Prefab("Clone");
+        clone.clone.AddComponent<SpriteRenderer>();
         clone.teleportReadyEffect = Effect("Teleport ready", 0.05f, false);
         RewindTime rewind = prefab.AddComponent<RewindTime>();
         rewind.fadeObject = Effect("Rewind ghost", 0.05f, true);
