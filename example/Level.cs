@@ -14,6 +14,7 @@ public class Level
     public readonly GameObject platform, movingPlatform, spring, saw;
     public readonly Text countdownText;
     public readonly RespawnManager respawnManager;
+    public readonly RewindTime rewind;
     /// <summary>What never moves or changes, left out of the printed list of objects.</summary>
     public readonly List<GameObject> fixedParts = new List<GameObject>();
 
@@ -67,6 +68,12 @@ public class Level
         PlayerPosReset posReset = Fixed(new GameObject("Position reset")).AddComponent<PlayerPosReset>();
         posReset.yResetLevel = -10;
         posReset.resetPos = new Vector2(0, 0.5f);
+        // Like the position reset, the rewind finds the player by tag, so it stays in the scene.
+        rewind = Fixed(new GameObject("Rewind")).AddComponent<RewindTime>();
+        rewind.fadeObject = Effect("Rewind ghost", 0.05f, true);
+        rewind.frameCount = 100;
+        rewind.frameSkips = 2;
+        rewind.rewindResetTime = 1;
 
         GameObject countdown = Fixed(new GameObject("Countdown"));
         countdownText = countdown.AddComponent<Text>();
@@ -130,11 +137,6 @@ public class Level
         clone.clone = Prefab("Clone");
         clone.clone.AddComponent<SpriteRenderer>();
         clone.teleportReadyEffect = Effect("Teleport ready", 0.05f, false);
-        RewindTime rewind = prefab.AddComponent<RewindTime>();
-        rewind.fadeObject = Effect("Rewind ghost", 0.05f, true);
-        rewind.frameCount = 100;
-        rewind.frameSkips = 2;
-        rewind.rewindResetTime = 1;
         prefab.AddComponent<Death>().bloodEffect = Effect("Blood", 0.01f, false);
         springScript bounce = prefab.AddComponent<springScript>();
         bounce.upwardVel = 8;

@@ -16,7 +16,7 @@ public class RewindTime : MonoBehaviour
 
     CharcterMovement moveScript;
     
-    //number bellow 0 means stay the same. for example -2 after one position taken have 3 skipped positions
+    //number of positions skipped per rewind step; a number bellow 0 acts as 0
     public int frameSkips;
 
     //Rewind lenght can be changed to change the amount the character can rewind
@@ -49,6 +49,7 @@ public class RewindTime : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (!HasPlayer()) return;
         //if pressing the R key then start rewinding and have set comditions be the to determine wether rewinding is allowed what not
         if (Input.GetKeyDown(KeyCode.R) && playerPositions.Count > 0 && canRewind == true)
         {
@@ -72,6 +73,7 @@ public class RewindTime : MonoBehaviour
 
     private void FixedUpdate()
     {
+        if (!HasPlayer()) return;
         //if theres more than wanted in the list, remove the oldes positions 
         if (playerPositions.Count > frameCount)
         {
@@ -93,7 +95,7 @@ public class RewindTime : MonoBehaviour
             {
                 // With 10 entries and frameSkips = 2, the hero moves to index 7; then 3 entries
                 // are removed, leaving 7.
-                player.transform.position = playerPositions[playerPositions.Count - 1 - frameSkips];
+                player.transform.position = playerPositions[playerPositions.Count - 1 - Mathf.Max(frameSkips, 0)];
                 Destroy(Instantiate(fadeObject, player.transform.position, player.transform.rotation), rewindResetTime);
                 playerPositions.RemoveAt(playerPositions.Count - 1);
 
@@ -109,7 +111,7 @@ public class RewindTime : MonoBehaviour
             }
 
             //if you reach the end, make the rigidbody stop moving so it doesnt have momentum, and make the rewind mode, stop moving, allow movement, and start a counter to the next rewind and allow clone manuevers
-            if (playerPositions.Count < 5)
+            if (playerPositions.Count < 5 || playerPositions.Count <= 1 + frameSkips)
             {
                 player.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
                 isReversing = false;
@@ -118,6 +120,17 @@ public class RewindTime : MonoBehaviour
                 player.GetComponent<CloneScript>().enabled = true;
             }
         }
+    }
+
+    // The player is destroyed on death, so a respawned one is looked up again with a fresh path.
+    bool HasPlayer()
+    {
+        if (player == null)
+        {
+            player = GameObject.FindGameObjectWithTag("Player");
+            playerPositions.Clear();
+        }
+        return player != null;
     }
 
     //Script bellos are counters

@@ -176,7 +176,7 @@ public class WorldTests : LevelTest
         Run(55, KeyCode.D);
         float x = player.transform.position.x;
         Run(1, KeyCode.R);
-        RewindTime rewind = player.GetComponent<RewindTime>();
+        RewindTime rewind = level.rewind;
         Assert.True(rewind.isReversing && !move.enabaled && !player.GetComponent<CloneScript>().enabled);
         Run(5, KeyCode.D);
         Assert.True(player.transform.position.x < x - 0.5f);
@@ -185,13 +185,40 @@ public class WorldTests : LevelTest
         Assert.False(rewind.isReversing);
         Assert.Equal(Vector2.zero, body.velocity);
         Assert.True(move.enabaled && player.GetComponent<CloneScript>().enabled);
+
+        // A respawned player is rewound along its own path only.
+        DieAndRespawn();
+        Assert.DoesNotContain(rewind.playerPositions, p => p.x > 40);
+        Run(55, KeyCode.D);
+        x = player.transform.position.x;
+        Run(1, KeyCode.R);
+        Run(5);
+        Assert.True(player.transform.position.x < x - 0.5f);
+        while (rewind.isReversing) Run(1);
+        Assert.InRange(player.transform.position.x, 0, 0.5f);
+    }
+
+    [Fact]
+    public void RewindEndsWhateverTheFrameSkips()
+    {
+        // Below 0 acts as 0; 4 steps a full history of 100 down to exactly 5 positions.
+        foreach (int skips in new[] { -2, 4 })
+        {
+            level.rewind.frameSkips = skips;
+            Run(120);
+            Run(30, KeyCode.D);
+            Run(1, KeyCode.R);
+            for (int i = 0; i < 120 && level.rewind.isReversing; i++) Run(1);
+            Assert.False(level.rewind.isReversing);
+            Assert.InRange(player.transform.position.x, 0, 0.1f);
+        }
     }
 
     [Fact]
     public void RewindWaitsForItsCooldownAndStopsWithFewPositions()
     {
         Run(40, KeyCode.D);
-        RewindTime rewind = player.GetComponent<RewindTime>();
+        RewindTime rewind = level.rewind;
         Run(1, KeyCode.R);
         Assert.False(rewind.isReversing);
         Run(20);
