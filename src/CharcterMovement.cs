@@ -23,6 +23,7 @@ public class CharcterMovement : MonoBehaviour
     public float jumpHeight;
     public float jumpMemoryTime;
     private bool delayJump;
+    private float lastJumpPressTime;
 
     [Header("       Movement Acceleration Values")]
     float moveVelocity;
@@ -72,6 +73,7 @@ public class CharcterMovement : MonoBehaviour
     public float wallJumpMemoryTime;
     public bool delayWallJump;
     public bool canJumpOffSameWall;
+    private float lastWallJumpTime;
 
     [Header("      Wall Slide Settings")]
     public float wallSlideVel;
@@ -198,6 +200,7 @@ public class CharcterMovement : MonoBehaviour
                 // Buffers both a ground jump and a wall jump for their memory times.
                 delayJump = true;
                 delayWallJump = true;
+                lastJumpPressTime = Time.time;
                 StartCoroutine(delayJumpCountdown());
                 StartCoroutine(delayWallJumpCountdown());
             }
@@ -277,9 +280,9 @@ public class CharcterMovement : MonoBehaviour
             anim.SetBool("WallSliding", false);
         }
 
-        // The same branch runs again with fresh wall flags, so a press made just as the wall is
-        // reached still counts; delayWallJump stops a second firing.
-        if (Input.GetKeyDown(KeyCode.Space) && !dashing && !againstWallLeft && againstWallRight && canWallJump && rightSideJump != 1 && delayWallJump == true)
+        // With fresh wall flags, a jump pressed in the air within wallJumpMemoryTime fires here as
+        // a wall jump once a wall is reached; clearing delayWallJump stops a second firing.
+        if (!dashing && !againstWallLeft && againstWallRight && canWallJump && rightSideJump != 1 && delayWallJump == true)
         {
             rb.velocity = new Vector2(-wallJumpVel.x, wallJumpVel.y);
             wallJumping = true;
@@ -292,7 +295,7 @@ public class CharcterMovement : MonoBehaviour
             canDoExtraJump = false;
             StartCoroutine(extraJumpCountdown());
         }
-        else if (Input.GetKeyDown(KeyCode.Space) && !dashing && againstWallLeft && !againstWallRight && canWallJump && rightSideJump != 2 && delayWallJump == true)
+        else if (!dashing && againstWallLeft && !againstWallRight && canWallJump && rightSideJump != 2 && delayWallJump == true)
         {
             rb.velocity = new Vector2(wallJumpVel.x, wallJumpVel.y);
             wallJumping = true;
@@ -519,6 +522,8 @@ public class CharcterMovement : MonoBehaviour
 
     IEnumerator wallJumpReset()
     {
+        // Every wall jump starts this, so it marks the jump's time for extraJumpCountdown.
+        lastWallJumpTime = Time.time;
         yield return new WaitForSeconds(wallJumpResetTime);
 
         // Horizontal control comes back after wallJumpResetTime.
@@ -527,20 +532,25 @@ public class CharcterMovement : MonoBehaviour
 
     IEnumerator extraJumpCountdown()
     {
+        float startTime = Time.time;
         yield return new WaitForSeconds(timeBeforeExtraJumps);
-        canDoExtraJump = true;
+        // A countdown started before the last wall jump would end its lockout early.
+        if (startTime >= lastWallJumpTime) canDoExtraJump = true;
     }
 
+    // Only the latest press's countdowns clear the remembered jump.
     IEnumerator delayJumpCountdown()
     {
+        float startTime = Time.time;
         yield return new WaitForSeconds(jumpMemoryTime);
-        delayJump = false;
+        if (startTime >= lastJumpPressTime) delayJump = false;
     }
 
     IEnumerator delayWallJumpCountdown()
     {
+        float startTime = Time.time;
         yield return new WaitForSeconds(wallJumpMemoryTime);
-        delayWallJump = false;
+        if (startTime >= lastJumpPressTime) delayWallJump = false;
     }
 
 

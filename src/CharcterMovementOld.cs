@@ -25,6 +25,7 @@ public class CharcterMovementOld : MonoBehaviour
     public float jumpHeight;
     public float jumpMemoryTime;
     bool delayJump;
+    float lastJumpPressTime;
 
     [Header("       Movement Acceleration Values")]
 
@@ -74,6 +75,7 @@ public class CharcterMovementOld : MonoBehaviour
     public float wallJumpMemoryTime;
     public bool delayWallJump;
     public bool canJumpOffSameWall;
+    float lastWallJumpTime;
 
     [Header("      Wall Slide Settings")]
     public float wallSlideVel;
@@ -238,11 +240,12 @@ public class CharcterMovementOld : MonoBehaviour
             //if you are not against anything and are not allowed to jump, remember the press for a short time until you hit something
             else if (grounded == false)
             {
-                // Both memories are cleared by their coroutines after jumpMemoryTime and
-                // wallJumpMemoryTime.
+                // Both memories are cleared by their coroutines jumpMemoryTime and
+                // wallJumpMemoryTime after the latest press.
                 delayJump = true;
 
                 delayWallJump = true;
+                lastJumpPressTime = Time.time;
                 StartCoroutine(delayJumpCountdown());
                 StartCoroutine(delayWallJumpCountdown());
             }
@@ -350,7 +353,7 @@ public class CharcterMovementOld : MonoBehaviour
         }
 
         // Sees if a remembered jump press can be used as a wall jump now that you are touching a wall
-        if (Input.GetKeyDown(KeyCode.Space) && dashing == false && againstWallLeft == false && againstWallRight == true && canWallJump == true && rightSideJump != 1 && delayWallJump == true)
+        if (dashing == false && againstWallLeft == false && againstWallRight == true && canWallJump == true && rightSideJump != 1 && delayWallJump == true)
         {
             rb.velocity = new Vector2(-wallJumpVel.x, wallJumpVel.y);
             wallJumping = true;
@@ -370,7 +373,7 @@ public class CharcterMovementOld : MonoBehaviour
 
             return;
         }
-        else if (Input.GetKeyDown(KeyCode.Space) && dashing == false && againstWallLeft == true && againstWallRight == false && canWallJump == true && rightSideJump != 2 && delayWallJump == true)
+        else if (dashing == false && againstWallLeft == true && againstWallRight == false && canWallJump == true && rightSideJump != 2 && delayWallJump == true)
         {
             rb.velocity = new Vector2(wallJumpVel.x, wallJumpVel.y);
             wallJumping = true;
@@ -584,6 +587,8 @@ public class CharcterMovementOld : MonoBehaviour
     */
     IEnumerator wallJumpReset()
     {
+        // Every wall jump starts this, so it marks the jump's time for extraJumpCountdown.
+        lastWallJumpTime = Time.time;
         yield return new WaitForSeconds(wallJumpResetTime);
         wallJumping = false;
     }
@@ -593,21 +598,26 @@ public class CharcterMovementOld : MonoBehaviour
     */
     IEnumerator extraJumpCountdown()
     {
+        float startTime = Time.time;
         yield return new WaitForSeconds(timeBeforeExtraJumps);
-        // Only ever sets the flag to true; landing and wall jumps set it back to false.
-        canDoExtraJump = true;
+        // Only ever sets the flag to true; landing and wall jumps set it back to false. A
+        // countdown started before the last wall jump would end its lockout early.
+        if (startTime >= lastWallJumpTime) canDoExtraJump = true;
     }
 
+    // Only the latest press's countdowns clear the remembered jump.
     IEnumerator delayJumpCountdown()
     {
+        float startTime = Time.time;
         yield return new WaitForSeconds(jumpMemoryTime);
-        delayJump = false;
+        if (startTime >= lastJumpPressTime) delayJump = false;
     }
 
     IEnumerator delayWallJumpCountdown()
     {
+        float startTime = Time.time;
         yield return new WaitForSeconds(wallJumpMemoryTime);
-        delayWallJump = false;
+        if (startTime >= lastJumpPressTime) delayWallJump = false;
     }
 
     /**

@@ -117,6 +117,25 @@ public class PlayerTests : LevelTest
     }
 
     [Fact]
+    public void WallJumpTakesAPressJustBeforeTheWallAndHoldsOffExtraJumps()
+    {
+        // With no extra jump open yet, a press in the air is kept for wallJumpMemoryTime.
+        Run(1);
+        Place(-6.45f, 4);
+        Run(1, KeyCode.A, KeyCode.Space);
+        for (int i = 0; i < 5 && body.velocity.x <= 0; i++) Run(1, KeyCode.A);
+        Assert.Equal(move.wallJumpVel, body.velocity);
+
+        // The extra jump opens timeBeforeExtraJumps after the wall jump, not before.
+        Run(2);
+        Run(1, KeyCode.Space);
+        Assert.Equal(1, move.jumpsLeft);
+        Run(5);
+        Run(1, KeyCode.Space);
+        Assert.Equal(0, move.jumpsLeft);
+    }
+
+    [Fact]
     public void LandingClearsTheSameWallLock()
     {
         SlideDownLeftWall();
