@@ -194,7 +194,7 @@ public class WorldTests : LevelTest
         Run(1, KeyCode.R);
         Run(5);
         Assert.True(player.transform.position.x < x - 0.5f);
-        while (rewind.isReversing) Run(1);
+        for (int i = 0; i < 60 && rewind.isReversing; i++) Run(1);
         Assert.InRange(player.transform.position.x, 0, 0.5f);
     }
 
