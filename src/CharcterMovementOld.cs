@@ -297,9 +297,8 @@ public class CharcterMovementOld : MonoBehaviour
 
 
         //Making arms hit check
-        Vector3 offSetValue = new Vector3(armOffset.x, armOffset.y, transform.position.z);
         // The right box sits at +armOffset.x and the left box mirrors it at -armOffset.x.
-        Collider2D[] hitSomethingOnRightSide = Physics2D.OverlapBoxAll(gameObject.transform.position + offSetValue, new Vector2(armDepth, armHeight), 0, armLayerMask);
+        Collider2D[] hitSomethingOnRightSide = Physics2D.OverlapBoxAll(gameObject.transform.position + new Vector3(armOffset.x, armOffset.y, transform.position.z), new Vector2(armDepth, armHeight), 0, armLayerMask);
         Collider2D[] hitSomethingOnLeftSide = Physics2D.OverlapBoxAll(gameObject.transform.position + new Vector3(-armOffset.x, armOffset.y, transform.position.z), new Vector2(armDepth, armHeight), 0, armLayerMask);
 
         i = 0;

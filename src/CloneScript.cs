@@ -46,8 +46,7 @@ public class CloneScript : MonoBehaviour
             //if clone is not spawned, spawn in the clone
             if(cloneSpawned == false)
             {
-                Transform t = transform;
-                cloneTemp = GameObject.Instantiate(clone, t.position, t.rotation);
+                cloneTemp = GameObject.Instantiate(clone, transform.position, transform.rotation);
                 // Copies the sprite frame showing at spawn time; the clone does not animate with
                 // the hero.
                 cloneTemp.GetComponent<SpriteRenderer>().sprite = spr.sprite;

@@ -15,8 +15,7 @@ public class Death : MonoBehaviour
            // of this frame.
            GetComponent<SpriteRenderer>().enabled = false;
             GetComponent< CharcterMovement>().enabled = false;
-            Vector3 position = transform.position;
-            Instantiate(bloodEffect, position, transform.rotation);
+            Instantiate(bloodEffect, transform.position, transform.rotation);
           
             // With no object tagged "Player" left, RespawnManager starts its countdown.
             Destroy(this.gameObject);

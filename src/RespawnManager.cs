@@ -34,8 +34,7 @@ public class RespawnManager : MonoBehaviour
 
         if (timeLeft <= 0)
         {
-            Vector3 position = RespawnPoint.transform.position;
-            Instantiate(playerPrefab, position, transform.rotation);
+            Instantiate(playerPrefab, RespawnPoint.transform.position, transform.rotation);
             // Reset right away so only one player spawns per death.
             timeLeft = respawnTime;
         }
